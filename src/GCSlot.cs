@@ -1,0 +1,108 @@
+using UnityEngine;
+
+public class GCSlot : MonoBehaviour
+{
+    public GameCube gamecube;
+
+    public GameObject spiner;
+
+    public ParticleSystem shiner;
+
+    public Color SelectedColor;
+
+    public Color HighlightedColor;
+
+    public bool Blocked;
+
+    private void Start()
+    {
+        // The inspector value is replaced by the particle system's start colour.
+        SelectedColor = shiner.startColor;
+    }
+
+    private void OnDrawGizmos()
+    {
+        Gizmos.color = new Color(1f, 0f, 0f, 0.25f);
+        Gizmos.DrawCube(base.transform.position, base.transform.lossyScale);
+    }
+
+    public bool InsertIfEmpty(GameObject gamecubeprefab)
+    {
+        // A destroyed cube compares as null, so its slot counts as empty.
+        if (!gamecube && !Blocked)
+        {
+            var gameObject = Object.Instantiate(gamecubeprefab, base.transform);
+            gamecube = gameObject.GetComponent<GameCube>();
+            return true;
+        }
+
+        return false;
+    }
+
+    /// <summary>
+    /// The move succeeds only if this slot has a cube, the target is empty or holds the same Value,
+    /// and the centres are at most 1 unit apart.
+    /// </summary>
+    public bool PlayTo(GCSlot slot)
+    {
+        if (!gamecube)
+        {
+            return false;
+        }
+
+        if ((bool)slot.gamecube && slot.gamecube.Value != gamecube.Value)
+        {
+            return false;
+        }
+
+        var magnitude = (slot.transform.position - base.transform.position).magnitude;
+        Debug.Log(magnitude + " meters");
+        if (magnitude > 1f)
+        {
+            return false;
+        }
+
+        // Deselect while the cube is still referenced; afterwards Select would toggle spiner
+        // instead of the cube.
+        Select(isactive: false);
+        gamecube.MoveTo(slot);
+        // The source empties at once. MoveTo claims the target only if it is empty.
+        gamecube = null;
+        return true;
+    }
+
+    /// <summary>
+    /// Tints the cube when there is one; otherwise it shows or hides spiner.
+    /// </summary>
+    public void Select(bool isactive)
+    {
+        if ((bool)gamecube)
+        {
+            gamecube.Shine(isactive);
+        }
+        else
+        {
+            spiner.SetActive(isactive);
+        }
+    }
+
+    /// <summary>
+    /// Returns null if nothing is hit within 1 unit along dir, or if the slot hit is Blocked.
+    /// </summary>
+    private GCSlot FindNextSlot(Vector3 dir)
+    {
+        GCSlot result = null;
+        var num = 1f;
+        if (Physics.Raycast(new Ray(base.transform.position, dir), out var hitInfo, num))
+        {
+            Debug.DrawLine(base.transform.position, base.transform.position + dir * num);
+            result = hitInfo.collider.GetComponent<GCSlot>();
+            if (result.Blocked)
+            {
+                result = null;
+            }
+        }
+
+        return result;
+    }
+}
