@@ -87,6 +87,25 @@ public class Cursor : MonoBehaviour
         transform.position = re;
     }
 
+    /// <summary>
+    /// Sets what Escape toggles: true hides the system cursor and pins it.
+    /// </summary>
+    public void Hide(bool hide)
+    {
+        UnityEngine.Cursor.visible = !hide;
+        lockcursor = hide;
+    }
+
+    public void ReleasePointer()
+    {
+        Hide(false);
+    }
+
+    public void CatchPointer()
+    {
+        Hide(true);
+    }
+
     void UIRayCast(Vector2 pos)
     {
         m_PointerEventData = new UnityEngine.EventSystems.PointerEventData(m_EventSystem);

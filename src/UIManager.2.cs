@@ -52,7 +52,7 @@ public class UIManager : MonoBehaviour
         {
             Cursor.instance.ReleasePointer();
             verifyPanel.SetActive(true);
-            Zalbevex.instace.onverification = Onverify;
+            Zalbevex.instance.onverification = Onverify;
         }
         else
         {
