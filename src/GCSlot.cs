@@ -87,6 +87,23 @@ public class GCSlot : MonoBehaviour
     }
 
     /// <summary>
+    /// True when a neighbour along +/-x, +/-y or +/-z holds a cube of this cube's Value.
+    /// </summary>
+    public bool HasPair()
+    {
+        foreach (var dir in new[] { Vector3.right, Vector3.left, Vector3.up, Vector3.down, Vector3.forward, Vector3.back })
+        {
+            var next = FindNextSlot(dir);
+            if ((bool)gamecube && (bool)next && (bool)next.gamecube && next.gamecube.Value == gamecube.Value)
+            {
+                return true;
+            }
+        }
+
+        return false;
+    }
+
+    /// <summary>
     /// Returns null if nothing is hit within 1 unit along dir, or if the slot hit is Blocked.
     /// </summary>
     private GCSlot FindNextSlot(Vector3 dir)

@@ -69,6 +69,27 @@ public class GameBoard : MonoBehaviour
     }
 
     /// <summary>
+    /// Shows the no-move panel when no playable slot is empty and no neighbours hold equal Values.
+    /// </summary>
+    public void CheckMovesLeft()
+    {
+        if (CountEmpty() > 0)
+        {
+            return;
+        }
+
+        foreach (var gCSlot in slots)
+        {
+            if (gCSlot.HasPair())
+            {
+                return;
+            }
+        }
+
+        UImanager.instance.NoMoveLeft();
+    }
+
+    /// <summary>
     /// Uses the same test as InsertIfEmpty: no cube and not Blocked.
     /// </summary>
     private int CountEmpty()

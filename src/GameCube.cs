@@ -84,6 +84,9 @@ public class GameCube : MonoBehaviour
             UImanager.instance.AddScore(merging.gamecube.Value);
             Object.Destroy(base.gameObject);
         }
+
+        // The move has settled: the board may have no move left.
+        UImanager.instance.gameBoard.CheckMovesLeft();
     }
 
     public void Shine(bool active)

@@ -46,9 +46,9 @@ public class GeneralGameMenu : MonoBehaviour
 
     public void SetVolume(float change)
     {
-        float f = PlayerPrefs.GetFloat("volume");
+        float f = PlayerPrefs.GetFloat("musicvolume");
         f = Mathf.Clamp(f + change, 0, 1);
-        PlayerPrefs.SetFloat("volume", f);
+        PlayerPrefs.SetFloat("musicvolume", f);
         VolumeText.text = "Volume :" + System.Math.Round(f * 100, 2);
         audioSource.volume=f;
     }
