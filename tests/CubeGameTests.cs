@@ -161,10 +161,12 @@ public class CubeGameTests : SceneTest
         Host.Hold(KeyCode.Mouse1, true);
         Host.Axis("Mouse X", -10f);
         Host.Frame();
+        Assert.False(Near(start, camera.position));
+        Assert.Equal(start.y, camera.position.y, 3);
         Host.Axis("Mouse Y", 5f);
         Host.Frame();
         Host.Hold(KeyCode.Mouse1, false);
-        Assert.False(Near(start, camera.position));
+        Assert.NotEqual(start.y, camera.position.y, 1);
         Assert.Equal((start - board).magnitude, (camera.position - board).magnitude, 3);
         var centre = Camera.main.WorldToScreenPoint(board);
         Assert.Equal(Screen.width / 2f, centre.x, 1);
