@@ -63,8 +63,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true;
-
-        public bool isTrigger;
     }
 
     public class BoxCollider : Collider
@@ -165,10 +163,6 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public Color startColor;
-
-        public void Play()
-        {
-        }
     }
 
     public class Animator : Behaviour

@@ -26,10 +26,6 @@ namespace UnityEngine
 
         public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
 
-        public static Vector2 operator *(float d, Vector2 a) => a * d;
-
-        public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
-
         public static bool operator ==(Vector2 a, Vector2 b) => (a - b).magnitude < 1e-5f;
 
         public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
@@ -41,8 +37,6 @@ namespace UnityEngine
         public override bool Equals(object other) => other is Vector2 v && this == v;
 
         public override int GetHashCode() => x.GetHashCode() ^ y.GetHashCode();
-
-        public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2})", x, y);
     }
 
     public struct Vector3
@@ -252,8 +246,6 @@ namespace UnityEngine
         public const float Deg2Rad = (float)(System.Math.PI / 180.0);
 
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
-
-        public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
 
         // 1 for zero, as in Unity.
         public static float Sign(float f) => f >= 0f ? 1f : -1f;

@@ -24,8 +24,6 @@ namespace UnityEngine
 
         public override int GetHashCode() => base.GetHashCode();
 
-        public override string ToString() => name;
-
         private static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
 
         public static T Instantiate<T>(T original) where T : Object => Copy(original, null, false, default, default);
@@ -157,7 +155,7 @@ namespace UnityEngine
             return default;
         }
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => transform.GetComponentsInChildren<T>(includeInactive);
+        public T[] GetComponentsInChildren<T>() => transform.GetComponentsInChildren<T>();
 
         public T AddComponent<T>() where T : Component
         {
@@ -212,17 +210,17 @@ namespace UnityEngine
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
 
-        // Self first, then the children in order; inactive objects only when asked for.
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        // Self first, then the active children in order.
+        public T[] GetComponentsInChildren<T>()
         {
             var found = new List<T>();
-            Collect(transform, includeInactive, found);
+            Collect(transform, found);
             return found.ToArray();
         }
 
-        private static void Collect<T>(Transform t, bool includeInactive, List<T> found)
+        private static void Collect<T>(Transform t, List<T> found)
         {
-            if (!includeInactive && !t.gameObject.activeInHierarchy)
+            if (!t.gameObject.activeInHierarchy)
             {
                 return;
             }
@@ -237,7 +235,7 @@ namespace UnityEngine
 
             foreach (var child in t.children)
             {
-                Collect(child, includeInactive, found);
+                Collect(child, found);
             }
         }
     }
