@@ -45,7 +45,6 @@ namespace UnityEngine
                 }
             }
 
-            routines.Clear();
             building = true;
             try
             {

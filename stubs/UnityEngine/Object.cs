@@ -242,17 +242,7 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        private bool m_Enabled = true;
-
-        public bool enabled
-        {
-            get => m_Enabled;
-            set
-            {
-                m_Enabled = value;
-                Host.RefreshOne(gameObject, false);
-            }
-        }
+        public bool enabled { get; set; } = true;
     }
 
     public class MonoBehaviour : Behaviour
