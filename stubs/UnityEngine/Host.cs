@@ -64,7 +64,6 @@ namespace UnityEngine
         // Takes a built object and its children out of the scene: a prefab or asset that never runs.
         public static void Prefab(GameObject root)
         {
-            root.prefab = true;
             objects.Remove(root);
             foreach (var child in root.transform.children)
             {
@@ -170,7 +169,7 @@ namespace UnityEngine
         // Runs Awake and OnEnable for scripts that came on, OnDisable for those that went off.
         internal static void RefreshOne(GameObject go, bool off)
         {
-            if (building || go.prefab)
+            if (building)
             {
                 return;
             }

@@ -94,8 +94,6 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
 
-        internal bool prefab;
-
         public int layer;
 
         public GameObject(string name = "GameObject", params Type[] components)
