@@ -158,7 +158,6 @@ namespace UnityEngine
                 {
                     c.destroyed = true;
                     c.gameObject.components.Remove(c);
-                    RefreshOne(c.gameObject, false);
                 }
             }
 
@@ -243,7 +242,7 @@ namespace UnityEngine
             {
                 foreach (var c in go.components.ToArray())
                 {
-                    if (c is MonoBehaviour mb && mb.on && !mb.destroyed)
+                    if (c is MonoBehaviour mb && mb.on)
                     {
                         yield return mb;
                     }
