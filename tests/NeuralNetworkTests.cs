@@ -21,8 +21,18 @@ public class NeuralNetworkTests
     }
 
     [Fact]
-    public void TrainingLowersTheError()
+    public void TrainingFollowsTheGradientAndLowersTheError()
     {
+        // Each bias moves by the error's slope at its neuron's input, through tanh's slope.
+        var chain = new NeuralNetwork(new[] { 1, 1, 1 });
+        chain.SetWeights(new[] { new[,] { { 1f } }, new[,] { { 2f } } });
+        var y = chain.FeedForward(new[] { 1f })[0];
+        var h = chain.Neuron[1][0];
+        chain.BackPropagation(new[] { 0f });
+        var slope = 2f * y * (1f - y * y);
+        Assert.Equal(-slope * chain.BLR, chain.Bias[2][0], 6);
+        Assert.Equal(-slope * 2f * (1f - h * h) * chain.BLR, chain.Bias[1][0], 6);
+
         var network = new NeuralNetwork(new[] { 2, 4, 1 });
         var first = Epoch(network);
         var last = first;
@@ -77,5 +87,7 @@ public class NeuralNetworkTests
         Assert.Equal(new[] { 0, 1, 1 }, MathG.IntToBin(6));
         Assert.Equal(6, MathG.BinToInt(MathG.IntToBin(6)));
         Assert.Equal(new[] { 1f, -1f, 1f, -1f }, MathG.DecisionArray(5, 4));
+        Assert.True(MathG.ticker(1f, 0.9f, out var time, 0.2f));
+        Assert.False(MathG.ticker(1f, time, out time, 0.2f));
     }
 }

@@ -396,7 +396,7 @@ namespace NeuralNetworks
             if (File.Exists(path))
             {
                 BinaryFormatter formatter = new BinaryFormatter();
-                FileStream stream = new FileStream(path, FileMode.Open);
+                using FileStream stream = new FileStream(path, FileMode.Open);
                 object data = formatter.Deserialize(stream);
                 stream.Close();
                 return data;
@@ -407,7 +407,7 @@ namespace NeuralNetworks
         public static void BinarySave(string Path,object o)
         {
             BinaryFormatter formatter = new BinaryFormatter();
-            FileStream stream = new FileStream(Path, FileMode.Create);
+            using FileStream stream = new FileStream(Path, FileMode.Create);
             formatter.Serialize(stream, o);
             stream.Close();
         }
@@ -419,7 +419,7 @@ namespace NeuralNetworks
             tt = t;
             if (t > period)
             {
-                t = 0;
+                tt = 0;
                 state = true;
             }
             return state;

@@ -108,7 +108,7 @@ namespace NeuralNetworks
                 total_squared_error += (float)Math.Pow(desiredoutput[i] - yHat[i], 2.0);
                 // Gradient of (d - y)² with respect to y.
                 GlobalD[GlobalD.Length - 1][i] = -2f * (desiredoutput[i] - yHat[i]);
-                Bias[GlobalD.Length - 1][i] -= GlobalD[GlobalD.Length - 1][i] * BLR;
+                Bias[GlobalD.Length - 1][i] -= GlobalD[GlobalD.Length - 1][i] * DerivativeAF(yHat[i]) * BLR;
             }
 
             // Weights are clamped to ±1e6^(1/layer count): with 5 layers, about ±15.85.
@@ -132,7 +132,7 @@ namespace NeuralNetworks
                         Weights[z][j, i] = MathG.Clamp(Weights[z][j, i] - num2 * WLR, 0f - v, v);
                     }
 
-                    Bias[z][j] -= GlobalD[z][j] * BLR;
+                    Bias[z][j] -= GlobalD[z][j] * DerivativeAF(a) * BLR;
                 }
             }
 

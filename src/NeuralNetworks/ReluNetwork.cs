@@ -24,8 +24,7 @@ namespace NeuralNetworks
         }
 
         /// <summary>
-        /// x is the activation output, which for positive alpha has the sign of the input. The
-        /// negative slope returned is 0.01, not alpha.
+        /// x is the activation output, which for positive alpha has the sign of the input.
         /// </summary>
         protected override float DerivativeAF(float x)
         {
@@ -34,7 +33,7 @@ namespace NeuralNetworks
                 return 1f;
             }
 
-            return 0.01f;
+            return alpha;
         }
     }
 }
