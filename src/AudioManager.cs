@@ -34,10 +34,10 @@ public class AudioManager : MonoBehaviour
         musicSource.loop = false;
         musicSource.playOnAwake = false;
         musicSource.Stop();
-        // A missing PlayerPrefs key reads as 0, and the setters clamp to 0..1 and write the value
-        // back.
-        SetFXVolume(PlayerPrefs.GetFloat("fxvolume"));
-        SetMusicVolume(PlayerPrefs.GetFloat("musicvolume"));
+        // A missing PlayerPrefs key reads as full volume, and the setters clamp to 0..1 and write
+        // the value back.
+        SetFXVolume(PlayerPrefs.GetFloat("fxvolume", 1f));
+        SetMusicVolume(PlayerPrefs.GetFloat("musicvolume", 1f));
         StartCoroutine(Radio());
         // Radio waits a second before its first check, so this flag is set before the modulo by
         // musicClips.Count can run.
@@ -52,7 +52,7 @@ public class AudioManager : MonoBehaviour
         while (true)
         {
             yield return new WaitForSecondsRealtime(1f);
-            if (!musicSource.isPlaying && continueMusic)
+            if (!musicSource.isPlaying && continueMusic && musicClips.Count > 0)
             {
                 // musicIndex starts at -1, so the first clip played is index 0.
                 musicIndex = (musicIndex + 1) % musicClips.Count;

@@ -47,9 +47,10 @@ public class GameManager : MonoBehaviour
         {
             // This is the custom cursor's movement since the last call, because lastpos is updated
             // at the end of each call. The axes are swapped so that horizontal movement turns
-            // about the vertical axis.
+            // about the vertical axis. The movement is already per frame, so it turns half a degree
+            // per pixel at any frame rate.
             var vector = (Vector2)Cursor.instance.transform.position - lastpos;
-            camcon.Rotate(new Vector2(0f - vector.y, vector.x) * Time.deltaTime * 30f);
+            camcon.Rotate(new Vector2(0f - vector.y, vector.x) * 0.5f);
         }
 
         if (Input.GetMouseButtonDown(0))

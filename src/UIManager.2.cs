@@ -23,7 +23,7 @@ public class UIManager : MonoBehaviour
     public Slider slider;
     public PostProcessVolume postprocessor;
     /// <summary>
-    /// Static, so the score keeps its value across SceneManager.LoadScene reloads.
+    /// Static, so the static AddPoint can add to it. Awake sets it back to 0 for each game.
     /// </summary>
     static int score;
     int selectionIndex;
@@ -39,6 +39,7 @@ public class UIManager : MonoBehaviour
         Time.timeScale = 0;
         Buttons = layout.GetComponentsInChildren<Button>();
         instance = this;
+        score = 0;
         scoreText.text = "Score :" + "0";
         HighScore.text = "HighScore :" + PlayerPrefs.GetInt("highscore");
         Camera.main.GetComponent<PostProcessVolume>().sharedProfile.TryGetSettings(out colorGrading);

@@ -218,12 +218,12 @@ public class CubeGameTests : SceneTest
         Press("Exposure -");
         Assert.Equal("7.5", menu.ExposureText.text);
         Press("Volume -");
-        Assert.Equal("Volume :0", menu.VolumeText.text);
+        Assert.Equal("Volume :90", menu.VolumeText.text);
+        Assert.Equal(0.9f, menu.audioSource.volume, 4);
         Press("Volume +");
         Press("Volume +");
-        Assert.Equal("Volume :20", menu.VolumeText.text);
-        Assert.Equal(0.2f, menu.audioSource.volume, 4);
-        Assert.Equal(0.2f, PlayerPrefs.GetFloat("musicvolume"), 4);
+        Assert.Equal("Volume :100", menu.VolumeText.text);
+        Assert.Equal(1f, PlayerPrefs.GetFloat("musicvolume"), 4);
         Press("Settings");
         Assert.True(menu.panel.activeSelf);
         Press("Continue");
@@ -282,13 +282,14 @@ public class CubeGameTests : SceneTest
     [Fact]
     public void AudioPlaysEffectsByNameAndCyclesMusic()
     {
+        // A first run plays at full volume.
         var audio = AudioManager.instance;
-        audio.SetFXVolume(3f);
         audio.PlaySoundFX("break");
         audio.PlaySoundFX("bump");
         Assert.Equal("AudioSource Effects plays break at volume 1", Heard().Trim());
         Frames(60);
-        Assert.Contains("plays music 1", Heard());
+        Assert.Contains("plays music 1 at volume 1", Heard());
+        audio.SetFXVolume(3f);
         audio.PlayNextMusic();
         Frames(60);
         Assert.Contains("plays music 2", Heard());
