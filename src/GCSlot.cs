@@ -91,10 +91,15 @@ public class GCSlot : MonoBehaviour
     /// </summary>
     public bool HasPair()
     {
+        if (!(bool)gamecube)
+        {
+            return false;
+        }
+
         foreach (var dir in new[] { Vector3.right, Vector3.left, Vector3.up, Vector3.down, Vector3.forward, Vector3.back })
         {
             var next = FindNextSlot(dir);
-            if ((bool)gamecube && (bool)next && (bool)next.gamecube && next.gamecube.Value == gamecube.Value)
+            if ((bool)next && (bool)next.gamecube && next.gamecube.Value == gamecube.Value)
             {
                 return true;
             }
