@@ -27,26 +27,26 @@ public class GameBoard : MonoBehaviour
     /// </summary>
     public static Vector3 solidify(Vector3 v)
     {
-        var num = new float[3]
+        var components = new float[3]
         {
             v.x,
             v.y,
             v.z
         };
-        var num2 = NeuralNetworks.MathG.IndexOfOrder(new float[3]
+        var axis = NeuralNetworks.MathG.IndexOfOrder(new float[3]
         {
             Mathf.Abs(v.x),
             Mathf.Abs(v.y),
             Mathf.Abs(v.z)
         }, 0);
-        var obj = new float[3]
+        var result = new float[3]
         {
             0f,
             0f,
             0f
         };
-        obj[num2] = Mathf.Sign(num[num2]);
-        return new Vector3(obj[0], obj[1], obj[2]);
+        result[axis] = Mathf.Sign(components[axis]);
+        return new Vector3(result[0], result[1], result[2]);
     }
 
     public void InstantiateAtRandomSlot(int quantity)
@@ -54,15 +54,15 @@ public class GameBoard : MonoBehaviour
         // If there are fewer free slots than quantity, nothing is spawned.
         if (quantity <= CountEmpty())
         {
-            var num = 0;
+            var inserted = 0;
             // Draws random slots until quantity inserts succeed. The check above guarantees enough
             // free slots for this to finish.
-            while (num < quantity)
+            while (inserted < quantity)
             {
                 int slot = Random.Range(0, slots.Length);
                 if (slots[slot].InsertIfEmpty(GameCubePrefab))
                 {
-                    num++;
+                    inserted++;
                 }
             }
         }
@@ -78,9 +78,9 @@ public class GameBoard : MonoBehaviour
             return;
         }
 
-        foreach (var gCSlot in slots)
+        foreach (var slot in slots)
         {
-            if (gCSlot.HasPair())
+            if (slot.HasPair())
             {
                 return;
             }
@@ -94,16 +94,15 @@ public class GameBoard : MonoBehaviour
     /// </summary>
     private int CountEmpty()
     {
-        var num = 0;
-        GCSlot[] array = slots;
-        foreach (var gCSlot in array)
+        var empty = 0;
+        foreach (var slot in slots)
         {
-            if (!gCSlot.gamecube && !gCSlot.Blocked)
+            if (!slot.gamecube && !slot.Blocked)
             {
-                num++;
+                empty++;
             }
         }
 
-        return num;
+        return empty;
     }
 }
