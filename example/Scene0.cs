@@ -39,7 +39,7 @@ public static class Scene0
                     gcSlot.Blocked = x == 0 && y == 0 && z == 0;
                     gcSlot.spiner = Child(slot.transform, "Spinner", slot.transform.position);
                     gcSlot.spiner.AddComponent<spiner>().rotationSpeed = 90f;
-                    gcSlot.spiner.SetActive(value: false);
+                    gcSlot.spiner.SetActive(false);
                 }
             }
         }
@@ -75,11 +75,11 @@ public static class Scene0
         ui.NoMovePanel = Child(canvas.transform, "NoMovePanel", Vector3.zero);
         Label(ui.NoMovePanel, "No move left", 960f, 1040f).text = "No move left";
         Button(ui.NoMovePanel, "New game", 960f, 980f, ui.NewGame);
-        ui.NoMovePanel.SetActive(value: false);
+        ui.NoMovePanel.SetActive(false);
 
         ui.zalbevexPanel = Child(canvas.transform, "VerificationPanel", Vector3.zero);
         Label(ui.zalbevexPanel, "Verification", 960f, 980f).text = "Please verify this copy of the game.";
-        ui.zalbevexPanel.SetActive(value: false);
+        ui.zalbevexPanel.SetActive(false);
 
         var pausePanel = Child(canvas.transform, "PausePanel", Vector3.zero);
         ui.pausepanel = pausePanel;
@@ -100,7 +100,7 @@ public static class Scene0
         Button(pausePanel, "Stop music", 150f, y0 - 480f, audio.StopMusicCycle);
         Button(pausePanel, "New game", 150f, y0 - 540f, ui.NewGame);
         Button(pausePanel, "Exit", 150f, y0 - 600f, menu.Exit);
-        pausePanel.SetActive(value: false);
+        pausePanel.SetActive(false);
 
         var settingsPanel = Child(canvas.transform, "SettingsPanel", Vector3.zero);
         menu.panel = settingsPanel;
@@ -122,7 +122,7 @@ public static class Scene0
             y1 -= 120f;
         }
 
-        settingsPanel.SetActive(value: false);
+        settingsPanel.SetActive(false);
 
         var gameManager = new GameObject("GameManager").AddComponent<GameManager>();
         gameManager.gameBoard = gameBoard;

@@ -12,7 +12,7 @@ public class CameraController : MonoBehaviour
     /// </summary>
     public void Rotate(Vector2 angles)
     {
-        base.transform.RotateAround(target.position, base.transform.right, angles.x);
-        base.transform.RotateAround(target.position, Vector3.up, angles.y);
+        transform.RotateAround(target.position, transform.right, angles.x);
+        transform.RotateAround(target.position, Vector3.up, angles.y);
     }
 }

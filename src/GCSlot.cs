@@ -23,7 +23,7 @@ public class GCSlot : MonoBehaviour
     private void OnDrawGizmos()
     {
         Gizmos.color = new Color(1f, 0f, 0f, 0.25f);
-        Gizmos.DrawCube(base.transform.position, base.transform.lossyScale);
+        Gizmos.DrawCube(transform.position, transform.lossyScale);
     }
 
     public bool InsertIfEmpty(GameObject gamecubeprefab)
@@ -31,8 +31,7 @@ public class GCSlot : MonoBehaviour
         // A destroyed cube compares as null, so its slot counts as empty.
         if (!gamecube && !Blocked)
         {
-            var gameObject = Object.Instantiate(gamecubeprefab, base.transform);
-            gamecube = gameObject.GetComponent<GameCube>();
+            gamecube = Instantiate(gamecubeprefab, transform).GetComponent<GameCube>();
             return true;
         }
 
@@ -50,12 +49,12 @@ public class GCSlot : MonoBehaviour
             return false;
         }
 
-        if ((bool)slot.gamecube && slot.gamecube.Value != gamecube.Value)
+        if (slot.gamecube && slot.gamecube.Value != gamecube.Value)
         {
             return false;
         }
 
-        var magnitude = (slot.transform.position - base.transform.position).magnitude;
+        var magnitude = (slot.transform.position - transform.position).magnitude;
         Debug.Log(magnitude + " meters");
         if (magnitude > 1f)
         {
@@ -64,7 +63,7 @@ public class GCSlot : MonoBehaviour
 
         // Deselect while the cube is still referenced; afterwards Select would toggle spiner
         // instead of the cube.
-        Select(isactive: false);
+        Select(false);
         gamecube.MoveTo(slot);
         // The source empties at once. MoveTo claims the target only if it is empty.
         gamecube = null;
@@ -76,7 +75,7 @@ public class GCSlot : MonoBehaviour
     /// </summary>
     public void Select(bool isactive)
     {
-        if ((bool)gamecube)
+        if (gamecube)
         {
             gamecube.Shine(isactive);
         }
@@ -91,7 +90,7 @@ public class GCSlot : MonoBehaviour
     /// </summary>
     public bool HasPair()
     {
-        if (!(bool)gamecube)
+        if (!gamecube)
         {
             return false;
         }
@@ -99,7 +98,7 @@ public class GCSlot : MonoBehaviour
         foreach (var dir in new[] { Vector3.right, Vector3.left, Vector3.up, Vector3.down, Vector3.forward, Vector3.back })
         {
             var next = FindNextSlot(dir);
-            if ((bool)next && (bool)next.gamecube && next.gamecube.Value == gamecube.Value)
+            if (next && next.gamecube && next.gamecube.Value == gamecube.Value)
             {
                 return true;
             }
@@ -114,10 +113,10 @@ public class GCSlot : MonoBehaviour
     private GCSlot FindNextSlot(Vector3 dir)
     {
         GCSlot result = null;
-        var num = 1f;
-        if (Physics.Raycast(new Ray(base.transform.position, dir), out var hitInfo, num))
+        var distance = 1f;
+        if (Physics.Raycast(new Ray(transform.position, dir), out var hitInfo, distance))
         {
-            Debug.DrawLine(base.transform.position, base.transform.position + dir * num);
+            Debug.DrawLine(transform.position, transform.position + dir * distance);
             result = hitInfo.collider.GetComponent<GCSlot>();
             if (result.Blocked)
             {

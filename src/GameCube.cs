@@ -22,7 +22,7 @@ public class GameCube : MonoBehaviour
 
     private void Start()
     {
-        canvas = base.transform.GetChild(0);
+        canvas = transform.GetChild(0);
         camera = Camera.main.transform;
         // Shows the Value the cube was spawned with.
         Display.text = Value + "";
@@ -59,21 +59,21 @@ public class GameCube : MonoBehaviour
         var t = 0f;
         var lenght = 0.5f;
         // Captured once, so the slide is linear from the start position to pos over 0.5 s.
-        var Way = pos - base.transform.position;
-        var sp = base.transform.position;
+        var Way = pos - transform.position;
+        var sp = transform.position;
         AudioManager.instance.PlaySoundFX("slide");
         while (t < lenght)
         {
             // Advances one physics step at a time; with a 0.02 s step that is 25 steps.
             t += Time.fixedDeltaTime;
-            base.transform.position = sp + Way * t / lenght;
+            transform.position = sp + Way * t / lenght;
             yield return new WaitForFixedUpdate();
         }
 
         Debug.Log("Reached destination");
         // Merges only when the target holds another cube. On an empty target, the slot now points
         // to this cube, so it stays.
-        if ((bool)merging.gamecube && merging.gamecube != this)
+        if (merging.gamecube && merging.gamecube != this)
         {
             Debug.Log("merging");
             AudioManager.instance.PlaySoundFX("break");
@@ -82,7 +82,7 @@ public class GameCube : MonoBehaviour
             merging.gamecube.Value += Value;
             merging.gamecube.Display.text = merging.gamecube.Value + "";
             UImanager.instance.AddScore(merging.gamecube.Value);
-            Object.Destroy(base.gameObject);
+            Destroy(gameObject);
         }
 
         // The move has settled: the board may have no move left.

@@ -49,8 +49,8 @@ public class GameManager : MonoBehaviour
             // at the end of each call. The axes are swapped so that horizontal movement turns
             // about the vertical axis. The movement is already per frame, so it turns half a degree
             // per pixel at any frame rate.
-            var vector = (Vector2)Cursor.instance.transform.position - lastpos;
-            camcon.Rotate(new Vector2(0f - vector.y, vector.x) * 0.5f);
+            var delta = (Vector2)Cursor.instance.transform.position - lastpos;
+            camcon.Rotate(new Vector2(-delta.y, delta.x) * 0.5f);
         }
 
         if (Input.GetMouseButtonDown(0))
@@ -69,15 +69,15 @@ public class GameManager : MonoBehaviour
     /// </summary>
     private void DecideAction(GCSlot slot)
     {
-        if ((bool)slot)
+        if (slot)
         {
             switch (slotstack.Count)
             {
                 case 0:
-                    if ((bool)slot.gamecube)
+                    if (slot.gamecube)
                     {
                         slotstack.Add(slot);
-                        slot.Select(isactive: true);
+                        slot.Select(true);
                     }
 
                     break;
@@ -85,13 +85,13 @@ public class GameManager : MonoBehaviour
                     // Clicking the selected source again deselects it.
                     if (slotstack.Contains(slot))
                     {
-                        slotstack[0].Select(isactive: false);
+                        slotstack[0].Select(false);
                         slotstack.RemoveAt(0);
                     }
                     else
                     {
                         slotstack.Add(slot);
-                        slot.Select(isactive: true);
+                        slot.Select(true);
                     }
 
                     break;
@@ -100,8 +100,8 @@ public class GameManager : MonoBehaviour
                     {
                         if (slot == slotstack[1])
                         {
-                            slotstack[0].Select(isactive: false);
-                            slotstack[1].Select(isactive: false);
+                            slotstack[0].Select(false);
+                            slotstack[1].Select(false);
                             // A new cube spawns only when the move was accepted.
                             if (slotstack[0].PlayTo(slotstack[1]))
                             {
@@ -113,8 +113,8 @@ public class GameManager : MonoBehaviour
                         else
                         {
                             // Any slot other than the chosen target cancels both picks.
-                            slotstack[0].Select(isactive: false);
-                            slotstack[1].Select(isactive: false);
+                            slotstack[0].Select(false);
+                            slotstack[1].Select(false);
                             slotstack.Clear();
                         }
                     }
@@ -124,9 +124,9 @@ public class GameManager : MonoBehaviour
         }
         else
         {
-            for (var num = 0; num < slotstack.Count; num++)
+            for (var i = 0; i < slotstack.Count; i++)
             {
-                slotstack[num].Select(isactive: false);
+                slotstack[i].Select(false);
             }
 
             slotstack.Clear();

@@ -27,7 +27,7 @@ public class Grabber : MonoBehaviour
     public static Transform TryToCatch(Vector2 screenPos)
     {
         Physics.Raycast(Camera.main.ScreenPointToRay(screenPos), out var hitInfo, 50f);
-        if ((bool)hitInfo.transform)
+        if (hitInfo.transform)
         {
             Debug.Log("Hitted :" + hitInfo.transform.name);
             return hitInfo.transform;

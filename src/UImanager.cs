@@ -37,8 +37,8 @@ public class UImanager : MonoBehaviour
             Time.timeScale = 0f;
             // EnableDisable toggles the panel, so both branches flip its scene state.
             EnableDisable();
-            zalbevexPanel.SetActive(value: true);
-            Cursor.instance.gameObject.SetActive(value: false);
+            zalbevexPanel.SetActive(true);
+            Cursor.instance.gameObject.SetActive(false);
             UnityEngine.Cursor.visible = true;
             Zalbevex.instance.onverification = OnVerify;
         }
@@ -50,7 +50,7 @@ public class UImanager : MonoBehaviour
 
     private void OnVerify()
     {
-        Cursor.instance.gameObject.SetActive(value: true);
+        Cursor.instance.gameObject.SetActive(true);
         UnityEngine.Cursor.visible = false;
         Time.timeScale = 1f;
     }
@@ -70,7 +70,7 @@ public class UImanager : MonoBehaviour
 
     public void NoMoveLeft()
     {
-        NoMovePanel.SetActive(value: true);
+        NoMovePanel.SetActive(true);
     }
 
     public void NewGame()

@@ -15,6 +15,6 @@ public class spiner : MonoBehaviour
     private void Update()
     {
         start.y += rotationSpeed * Time.deltaTime;
-        base.transform.rotation = Quaternion.Euler(start);
+        transform.rotation = Quaternion.Euler(start);
     }
 }

@@ -321,7 +321,7 @@ public class CubeGameTests : SceneTest
         Begin();
         Arrange();
         var slot = Slot(1, 1, 1);
-        slot.Select(isactive: true);
+        slot.Select(true);
         Frames(50);
         var expected = Quaternion.Euler(45f, 90f, 45f);
         var turned = slot.spiner.transform.rotation;
