@@ -112,7 +112,7 @@ namespace NeuralNetworks
             }
 
             // Weights are clamped to ±1e6^(1/layer count): with 5 layers, about ±15.85.
-            var v = (float)Math.Pow(1000000.0, 1f / Neuron.Length);
+            var limit = (float)Math.Pow(1000000.0, 1f / Neuron.Length);
             for (var z = Weights.Length - 1; z >= 0; z--)
             {
                 for (var j = 0; j < Neuron[z].Length; j++)
@@ -124,12 +124,12 @@ namespace NeuralNetworks
                         var b = Neuron[z + 1][i];
                         // Receives the activation output, not its input, so DerivativeAF must be
                         // written in terms of the output.
-                        var num = DerivativeAF(b);
-                        var num2 = a * num * GlobalD[z + 1][i];
+                        var slope = DerivativeAF(b);
+                        var gradient = a * slope * GlobalD[z + 1][i];
                         // This uses the weight before the update on the next line; swapping the
                         // two lines would mix old and new weights.
-                        GlobalD[z][j] += Weights[z][j, i] * num * GlobalD[z + 1][i];
-                        Weights[z][j, i] = MathG.Clamp(Weights[z][j, i] - num2 * WLR, 0f - v, v);
+                        GlobalD[z][j] += Weights[z][j, i] * slope * GlobalD[z + 1][i];
+                        Weights[z][j, i] = MathG.Clamp(Weights[z][j, i] - gradient * WLR, -limit, limit);
                     }
 
                     Bias[z][j] -= GlobalD[z][j] * DerivativeAF(a) * BLR;
@@ -262,36 +262,36 @@ namespace NeuralNetworks
                 8,
                 4
             });
-            var num = 0;
-            var num2 = 0;
-            while (num < highscore)
+            var score = 0;
+            var round = 0;
+            while (score < highscore)
             {
-                num2++;
-                num = 0;
+                round++;
+                score = 0;
                 for (var i = 0; i < 100; i++)
                 {
-                    var array = new float[4];
+                    var input = new float[4];
 
-                    for (var j = 0; j < array.Length; j++)
+                    for (var j = 0; j < input.Length; j++)
                     {
-                        array[j] = MathG.Random(-1f, 1f);
+                        input[j] = MathG.Random(-1f, 1f);
                     }
 
-                    var Input = neuralNetwork.FeedForward(array);
-                    var num3 = MathG.IndexOfOrder(array, 0);
-                    var num4 = MathG.IndexOfOrder(Input, 0);
-                    if (num3 == num4)
+                    var output = neuralNetwork.FeedForward(input);
+                    var expected = MathG.IndexOfOrder(input, 0);
+                    var picked = MathG.IndexOfOrder(output, 0);
+                    if (expected == picked)
                     {
-                        num++;
+                        score++;
                     }
 
                     // One-hot target at the input's picked index.
-                    var array2 = new float[array.Length];
-                    array2[num3] = 1f;
-                    neuralNetwork.BackPropagation(array2);
+                    var target = new float[input.Length];
+                    target[expected] = 1f;
+                    neuralNetwork.BackPropagation(target);
                 }
 
-                Console.WriteLine(num2 + " Score :" + num);
+                Console.WriteLine(round + " Score :" + score);
             }
         }
 
@@ -301,13 +301,13 @@ namespace NeuralNetworks
         /// </summary>
         public NeuralNetwork Clone()
         {
-            var array = new int[Neuron.Length];
-            for (var i = 0; i < array.Length; i++)
+            var layers = new int[Neuron.Length];
+            for (var i = 0; i < layers.Length; i++)
             {
-                array[i] = Neuron[i].Length;
+                layers[i] = Neuron[i].Length;
             }
 
-            var neuralNetwork = new NeuralNetwork(array);
+            var neuralNetwork = new NeuralNetwork(layers);
             neuralNetwork.SetWeights(Weights);
             neuralNetwork.SetBias(Bias);
             return neuralNetwork;
