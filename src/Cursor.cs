@@ -20,7 +20,7 @@ public class Cursor : MonoBehaviour
     /// Static, so the pointer position carries over when this object is recreated. Awake reseeds it
     /// only while it is zero.
     /// </summary>
-    static Vector2 v = new Vector2();
+    static Vector2 pointerPosition = new Vector2();
 
     
 
@@ -29,9 +29,9 @@ public class Cursor : MonoBehaviour
         instance = this;
         UnityEngine.Cursor.visible = false;
 
-        if(v == Vector2.zero)
+        if(pointerPosition == Vector2.zero)
         {
-            v = Input.mousePosition;
+            pointerPosition = Input.mousePosition;
         }
     }
 
@@ -66,17 +66,17 @@ public class Cursor : MonoBehaviour
         Vector2 axis = new Vector2(-Input.GetAxisRaw("Mouse X"), Input.GetAxisRaw("Mouse Y"));
 
         // With sensivity 10, a raw X delta of 0.5 moves the pointer 5 pixels left.
-        v += axis * sensivity;
-        v.x = Mathf.Clamp( v.x, 0, Screen.width );
-        v.y = Mathf.Clamp( v.y, 0, Screen.height );
+        pointerPosition += axis * sensivity;
+        pointerPosition.x = Mathf.Clamp( pointerPosition.x, 0, Screen.width );
+        pointerPosition.y = Mathf.Clamp( pointerPosition.y, 0, Screen.height );
 
-        transform.position = v;
+        transform.position = pointerPosition;
     }        //轉換光標位置
     void SetSystemPointerPos()
     {
-        v.x = Mathf.Clamp(v.x - Input.GetAxis("Mouse X") * sensivity, 0, Screen.currentResolution.width );
-        v.y = Mathf.Clamp(v.y - Input.GetAxis("Mouse Y") * sensivity, 0, Screen.currentResolution.height);
-        SetCursorPos(Mathf.RoundToInt(v.x), Mathf.RoundToInt(v.y));
+        pointerPosition.x = Mathf.Clamp(pointerPosition.x - Input.GetAxis("Mouse X") * sensivity, 0, Screen.currentResolution.width );
+        pointerPosition.y = Mathf.Clamp(pointerPosition.y - Input.GetAxis("Mouse Y") * sensivity, 0, Screen.currentResolution.height);
+        SetCursorPos(Mathf.RoundToInt(pointerPosition.x), Mathf.RoundToInt(pointerPosition.y));
 
         transform.position = Vector3.Lerp(transform.position, Input.mousePosition, 0.1f);
     }        //轉換光標位置
