@@ -129,9 +129,9 @@ public static class Scene0
         gameManager.pausemenu = pausePanel;
     }
 
-    private static GameObject Child(Transform parent, string name, Vector3 position)
+    private static GameObject Child(Transform parent, string name, Vector3 position, params System.Type[] components)
     {
-        var go = new GameObject(name);
+        var go = new GameObject(name, components);
         go.transform.SetParent(parent);
         go.transform.position = position;
         return go;
@@ -144,9 +144,7 @@ public static class Scene0
 
     private static void Button(GameObject parent, string name, float x, float y, UnityAction onClick)
     {
-        var go = new GameObject(name, typeof(RectTransform));
-        go.transform.SetParent(parent.transform);
-        go.transform.position = new Vector3(x, y, 0f);
+        var go = Child(parent.transform, name, new Vector3(x, y, 0f), typeof(RectTransform));
         ((RectTransform)go.transform).sizeDelta = new Vector2(200f, 50f);
         go.AddComponent<Button>().onClick.AddListener(onClick);
     }
